@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class AchievementsButton : MonoBehaviour {
+	
+	void OnClick() {
+		// Assumes ScoreCentral.instance exists when clicked.
+		ScoreCentral.instance.ShowAchievements();
+	}
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class OptionsMenuOpenButton : MonoBehaviour 
+{
+	public GameObject optionsMenuObject;
+
+	private void OnClick() 
+	{
+		optionsMenuObject.SetActive(true);
+	}
+}

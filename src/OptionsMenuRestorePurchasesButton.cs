@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class OptionsMenuRestorePurchasesButton : MonoBehaviour 
+{
+	private void OnClick()
+	{
+		PurchaseManager.instance.RestorePurchases();
+	}
+}
