@@ -145,7 +145,7 @@ namespace Reign
 
 		public static void Init(ScoreDesc desc, Action<bool, string> createdCallback)
 		{
-			foreach (LeaderboardDesc board in desc.LeaderboardDescs) boards[board.ID] = new List<float>();
+			foreach (LeaderboardDesc board in desc.LeaderboardDescs) if (!boards.ContainsKey(board.ID)) boards[board.ID] = new List<float>();
 			createdCallback(true, null);
 		}
 

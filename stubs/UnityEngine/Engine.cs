@@ -81,9 +81,7 @@ namespace UnityEngine
 			foreach (MonoBehaviour script in Scripts())
 				if (Live(script)) Send(script, "OnGUI");
 
-			Object[] doomed = destroyQueue.ToArray();
-			destroyQueue.Clear();
-			DestroyNow(doomed.Select(o => o as GameObject ?? ((Component)o).gameObject));
+			DestroyQueued();
 			if (pendingLevel >= 0)
 			{
 				int index = pendingLevel;
@@ -103,6 +101,7 @@ namespace UnityEngine
 			foreach (GameObject go in objects.GetRange(first, objects.Count - first))
 				foreach (MonoBehaviour script in go.components.OfType<MonoBehaviour>().ToArray())
 					Wake(script);
+			DestroyQueued();
 			if (notify)
 				foreach (MonoBehaviour script in Scripts())
 					if (script.gameObject.activeInHierarchy) Send(script, "OnLevelWasLoaded", index);
@@ -166,6 +165,13 @@ namespace UnityEngine
 						if (c.owner == script) c.done = true;
 					Quiet(script);
 				}
+		}
+
+		static void DestroyQueued()
+		{
+			Object[] doomed = destroyQueue.ToArray();
+			destroyQueue.Clear();
+			DestroyNow(doomed.Select(o => o as GameObject ?? ((Component)o).gameObject));
 		}
 
 		static void DestroyNow(IEnumerable<GameObject> roots)
