@@ -78,7 +78,7 @@ namespace Reign
 	public class InAppPurchaseAPI
 	{
 		internal InAppPurchaseID[] ids = new InAppPurchaseID[0];
-		readonly HashSet<string> paid = new HashSet<string>();
+		readonly HashSet<string> paid = new HashSet<string>(), owned = new HashSet<string>();
 
 		/// <summary>For tests only: the store takes the next payment for this ID.</summary>
 		public void MarkPaid(string inAppID) { paid.Add(inAppID); }
@@ -91,21 +91,17 @@ namespace Reign
 		public void Buy(int appIndex, Action<string, string, bool> purchasedCallback)
 		{
 			InAppPurchaseID id = ids[appIndex];
-			bool succeeded = paid.Contains(id.ID);
-			if (succeeded && id.Type == InAppPurchaseTypes.Consumable) paid.Remove(id.ID);
+			bool succeeded = paid.Remove(id.ID);
+			if (succeeded && id.Type == InAppPurchaseTypes.NonConsumable) owned.Add(id.ID);
 			UnityEngine.Debug.Log("[Store] " + id.ID + (succeeded ? ": paid" : ": payment refused"));
 			purchasedCallback(id.ID, succeeded ? "receipt " + id.ID : null, succeeded);
 		}
 
-		public bool IsPurchased(int appIndex)
-		{
-			return ids[appIndex].Type == InAppPurchaseTypes.NonConsumable && paid.Contains(ids[appIndex].ID);
-		}
+		public bool IsPurchased(int appIndex) { return owned.Contains(ids[appIndex].ID); }
 
 		public void Restore(Action<string, bool> restoreCallback)
 		{
-			foreach (InAppPurchaseID id in ids.Where(i => IsPurchased(Array.IndexOf(ids, i))).ToArray())
-				restoreCallback(id.ID, true);
+			foreach (string id in owned) restoreCallback(id, true);
 		}
 
 		public void AwardInterruptedPurchases(Action<string, bool> awardCallback) { }
