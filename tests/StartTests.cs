@@ -67,3 +67,25 @@ public class StartTests
 		Assert.Equal(10, run.Get("ShopMenu.instance.credits"));
 	}
 }
+
+public class SavingTests
+{
+	[Fact]
+	public void Credits_trucks_parts_and_fluids_survive_a_restart()
+	{
+		string prefs = Run.Prefs();
+		using (Run run = new Run(prefs))
+			run.Do("click Shop Button", "click Trucks Button", "wait 0.5", "click Action Button", "click Back Button", "wait 0.5", "click Engine Button", "wait 0.5", "click Action Button", "click Action Button", "click Race Tab", "click Action Button", "quit");
+		using (Run run = new Run(prefs))
+		{
+			string shown = run.Do("show");
+			Assert.Contains("Balance: 90", shown);
+			Assert.Contains("Truck Name: LIGHT TRUCKS", shown);
+			Assert.True((bool)run.Get("ShopMenu.instance.shopCategories[1].subCategories[0].items[0].isInstalled"));
+			Assert.Equal(new[] { 52, 52, 53, 53, 52, 52 }, run.Get("TruckManager.hpValues"));
+			Assert.Equal(94, run.Get("TruckManager.fuel"));
+			Assert.Equal(96, run.Get("TruckManager.gearOil"));
+			Assert.Equal(97, run.Get("TruckManager.engineOil"));
+		}
+	}
+}
