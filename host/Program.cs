@@ -50,9 +50,10 @@ public sealed class Session
 			case "press": Tap(rest, "OnPress", true); break;
 			case "release": Tap(rest, "OnPress", false); break;
 			case "slide":
-				UISlider slider = numberLast ? Named(name)?.GetComponent<UISlider>() : null;
-				if (slider == null) output.WriteLine("No slider named " + name + " takes that value");
-				else
+				GameObject target = numberLast ? Named(name) : null;
+				UISlider slider = target == null ? null : target.GetComponent<UISlider>();
+				if (!numberLast || (target != null && slider == null)) output.WriteLine("slide takes a slider's name and a value");
+				else if (slider != null)
 				{
 					slider.sliderValue = value;
 					Frame();
