@@ -135,6 +135,22 @@ public class ShopTests
 	}
 
 	[Fact]
+	public void A_part_bought_in_the_store_costs_150_points_on_other_trucks_until_restored_for_them()
+	{
+		using Run run = new Run(Run.Prefs("{\"ints\":{\"Credits\":2000}}"));
+		run.Call("Reign.InAppPurchaseManager.MainInAppAPI", "MarkPaid", "batturboddr");
+		run.Do("click Shop Button", "click Trucks Button", "wait 0.5", "click Action Button", "click Back Button", "wait 0.5", "click Turbo Button", "wait 0.5", "click Action Button");
+		run.Do("click Back Button", "wait 0.5", "click Trucks Button", "wait 0.5", "click Submenu Button 1", "click Action Button");
+		string shown = run.Do("click Back Button", "wait 0.5", "click Turbo Button", "wait 0.5", "show");
+		Assert.Contains("Item Cost: 150 PTS", shown);
+		Assert.Contains("Action Label: PURCHASE", shown);
+
+		run.Do("click Back Button", "wait 0.5", "click Back Button", "click Options Button", "click Restore Purchases Button", "click Close Options Button");
+		Assert.Contains("Action Label: INSTALL", run.Do("click Shop Button", "click Turbo Button", "wait 0.5", "show"));
+		Assert.Equal(900, run.Get("ShopMenu.instance.credits"));
+	}
+
+	[Fact]
 	public void Rewarded_videos_add_25_credits_from_the_shop_and_the_free_coins_menu()
 	{
 		using Run run = new Run(Run.Prefs());
