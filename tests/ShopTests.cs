@@ -2,7 +2,6 @@ using Xunit;
 
 public class ShopTests
 {
-	static string Sprite(Run run, string name) { return (string)Run.Of(run.Script(name, "UISprite"), "spriteName"); }
 
 	static float Shade(Run run, string name) { return (float)Run.Of(run.Script(name, "UISprite"), "color.r"); }
 
