@@ -2,7 +2,6 @@ using Xunit;
 
 public class ShopTests
 {
-
 	static float Shade(Run run, string name) { return (float)Run.Of(run.Script(name, "UISprite"), "color.r"); }
 
 	const string truckCategory = "ShopMenu.instance.shopCategories[0].subCategories";
