@@ -26,7 +26,6 @@ namespace UnityEngine
 			Vector3 d = a - b;
 			return (float)Math.Sqrt(d.x * d.x + d.y * d.y + d.z * d.z);
 		}
-
 	}
 
 	public struct Vector4
@@ -96,7 +95,6 @@ namespace UnityEngine
 		public static Color gray { get { return new Color(0.5f, 0.5f, 0.5f); } }
 		public static Color black { get { return new Color(0f, 0f, 0f); } }
 		public static Color blue { get { return new Color(0f, 0f, 1f); } }
-
 	}
 
 	public struct Rect
