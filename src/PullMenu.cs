@@ -84,6 +84,12 @@ public class PullMenu : MonoBehaviour
 			UpdatePullMenu();
 		}
 	}
+
+	private void OnDisable()
+	{
+		// The lock is for the race on show here; the other menus share the carousel arrows.
+		currentRaceLocked = false;
+	}
 	
 	private void Update() 
 	{

@@ -37,8 +37,9 @@ public class PullTests
 		Assert.False((bool)Run.Of(run.Script("Right Arrow", "UISprite"), "enabled"));
 		Assert.False((bool)Run.Of(run.Script("Action Label", "UILabel"), "enabled"));
 		Assert.Equal(0.5f, (float)Run.Of(run.Script("Quick Race Button", "UISprite"), "color.r"));
+		Assert.Contains("Item Name: STAGE 2 INJECTORS", run.Do("click Shop Tab", "click Engine Button", "click Right Arrow", "wait 0.5", "show"));
 
-		run.Do("click Rookie Button");
+		run.Do("click Race Tab", "click Rookie Button");
 		Assert.True(run.Active("Trophy"));
 		run.Do("click Right Arrow", "wait 0.5");
 		Assert.False(run.Active("Trophy"));
