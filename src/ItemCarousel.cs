@@ -25,9 +25,9 @@ public class ItemCarousel : MonoBehaviour
 	// Add a sprite item to the scroll carousel from an atlas
 	public void AddItem(string itemSpriteName)
 	{
-		// The name carries the index; names are later checked for "3D", so 2D names must not
-		// contain it.
-		GameObject itemObject = new GameObject("Item " + carouselItems.Count);
+		// The name carries the index, zero-padded so the grid's name sort keeps index order; names
+		// are later checked for "3D", so 2D names must not contain it.
+		GameObject itemObject = new GameObject("Item " + carouselItems.Count.ToString("D3"));
 		UISprite itemSprite = (UISprite)itemObject.AddComponent<UISprite>();
 
 		itemObject.layer = itemGrid.gameObject.layer;
@@ -45,7 +45,7 @@ public class ItemCarousel : MonoBehaviour
 	// Adds a texture item to the scrolling carousel
 	public void AddItem(Texture itemTexture)
 	{
-		GameObject itemObject = new GameObject("Item " + carouselItems.Count);
+		GameObject itemObject = new GameObject("Item " + carouselItems.Count.ToString("D3"));
 		UITexture itemTextureWidget = (UITexture)itemObject.AddComponent<UITexture>();
 
 		itemObject.layer = itemGrid.gameObject.layer;

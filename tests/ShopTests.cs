@@ -33,6 +33,14 @@ public class ShopTests
 		Assert.Contains("Item Name: BAT TURBO", shown);
 		Assert.False((bool)Run.Of(run.Script("Right Arrow", "UISprite"), "enabled"));
 		Assert.False((bool)Run.Of(run.Script("Left Arrow", "UISprite"), "enabled"));
+
+		// Eleven items or more still sit on the grid in index order.
+		object carousel = run.Get("ShopMenu.instance.itemCarousel");
+		run.Call("ShopMenu.instance.itemCarousel", "ClearItems");
+		run.Do("wait 0.1");
+		for (int i = 0; i < 11; i++) run.Call("ShopMenu.instance.itemCarousel", "AddItem", "Bat Turbo");
+		run.Call("ShopMenu.instance.itemCarousel", "ApplyAddedCarouselItems");
+		for (int i = 0; i < 11; i++) Assert.Equal(i * 200f, (float)Run.Of(carousel, "carouselItems[" + i + "].transform.localPosition.x"));
 	}
 
 	[Fact]
