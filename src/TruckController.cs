@@ -234,14 +234,19 @@ public class TruckController : MonoBehaviour
 					usedNitrous = usedNitrous + Time.deltaTime / 3f * 100f;
 
 					// Show the flames if we're using nitrous
-					if(!flameManager.gameObject.activeSelf)
+					if(flameManager != null && !flameManager.gameObject.activeSelf)
 						flameManager.gameObject.SetActive(true);
+				}
+				else if(flameManager != null && flameManager.gameObject.activeSelf)
+				{
+					// No boost without speed, nitrous or allowance, so no flames either
+					flameManager.gameObject.SetActive(false);
 				}
 			}
 			else
 			{
 				// Hide the flames
-				if(flameManager.gameObject.activeSelf)
+				if(flameManager != null && flameManager.gameObject.activeSelf)
 					flameManager.gameObject.SetActive(false);
 			}
 			

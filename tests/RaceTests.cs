@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Reflection;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -86,6 +87,10 @@ public class RaceTests
 		Assert.Equal("PedalPressed", Run.Of(run.Script("Brake Pedal", "UISprite"), "spriteName"));
 		run.Do("release Brake Pedal");
 		Assert.Equal("Pedal", Run.Of(run.Script("Brake Pedal", "UISprite"), "spriteName"));
+
+		// A truck without flames drives on.
+		player.GetType().GetField("flameManager", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(player, null);
+		Assert.DoesNotContain("Exception", run.Do("wait 1"));
 	}
 
 	[Fact]
