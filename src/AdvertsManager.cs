@@ -136,8 +136,8 @@ public class AdvertsManager : MonoBehaviour {
 						}
 					};
 			
-				// null shows the default placement.
-				Advertisement.Show(null,options);
+				// Shows the rewarded zone whose readiness was checked above.
+				Advertisement.Show("rewardedVideoZone",options);
 			}
 		}
 	}
