@@ -161,6 +161,7 @@ public class SoundManager : MonoBehaviour
 
     public void FadeInMusic()
     {
+        StopCoroutine("DoFadeOutMusic");
         musicSource.volume = 1f;
 
         if (musicEnabled)
