@@ -14,8 +14,7 @@ public class PullMenuCategoryButton : MonoBehaviour
 	
 	
 	/// <summary>
-	/// Static, so it lives across scene loads; destroyed buttons stay in the list as null entries
-	/// until removed.
+	/// Static, so it lives across scene loads; destroyed buttons take themselves out of it.
 	/// </summary>
 	public static List<PullMenuCategoryButton> pullMenuButtons = new List<PullMenuCategoryButton>();
 	
@@ -23,6 +22,13 @@ public class PullMenuCategoryButton : MonoBehaviour
 	void Awake ()
 	{
 		pullMenuButtons.Add(this);
+	}
+	
+	
+	
+	void OnDestroy ()
+	{
+		pullMenuButtons.Remove(this);
 	}
 	
 	

@@ -14,8 +14,7 @@ public class ServiceMenuCategoryButton : MonoBehaviour
 	
 	
 	/// <summary>
-	/// Static and shared by every instance; entries for destroyed buttons compare equal to null and
-	/// are skipped.
+	/// Static and shared by every instance; destroyed buttons take themselves out of it.
 	/// </summary>
 	public static List<ServiceMenuCategoryButton> serviceMenuButtons = new List<ServiceMenuCategoryButton>();
 	
@@ -24,6 +23,13 @@ public class ServiceMenuCategoryButton : MonoBehaviour
 	void Awake ()
 	{
 		serviceMenuButtons.Add(this);
+	}
+	
+	
+	
+	void OnDestroy ()
+	{
+		serviceMenuButtons.Remove(this);
 	}
 	
 	

@@ -185,6 +185,8 @@ namespace UnityEngine
 				o.transform.destroyed = true;
 			}
 			Deactivated(wasActive);
+			foreach (MonoBehaviour script in all.SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList())
+				if (script.awoken) Send(script, "OnDestroy");
 			foreach (GameObject o in all)
 			{
 				Transform parent = o.transform.parentTransform;
